@@ -1,0 +1,7 @@
+/// <summary>
+/// Same numbers as GP_RTM_PackageType, so a cast between the two keeps the matching name.
+/// </summary>
+public enum GP_RTM_MessageType  {
+	Reliable = 0,
+	Unreliable = 1
+}
