@@ -125,9 +125,9 @@ public class Game : MonoBehaviour {
 		}
 		_TubeMesh.CreateMesh(_QualitySettings._Material);	
 
-		_SplineTimer = new SomeSpecialTimer(3, UpdateSpline);
+		_SplineTimer = new SomeSpecialTimer(3, UpdateSpline, true);
 
-		_ObstacleCounter = new SomeSpecialCounter(Settings._ObstacleCounter, DoObstacles);
+		_ObstacleCounter = new SomeSpecialCounter(Settings._ObstacleCounter, DoObstacles, true);
 	
 
 		CreateObstacles(0.2f, 1);
