@@ -283,6 +283,8 @@ public class Game : MonoBehaviour {
 				trans.Rotate(Vector3.right, 90.0f);
 				trans.Rotate(Vector3.up, Random.Range(0.0f, 360.0f));
 				g.renderer.material = _ModeSettings._Materials[GameMode];
+				// A pooled obstacle hit in an earlier run comes back with its collider still off.
+				g.collider.enabled = true;
 			}	
 			_LastObstaclePosition = newPt;	
 		}

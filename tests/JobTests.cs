@@ -170,6 +170,7 @@ public class JobTests {
 		Assert.StartsWith("00:00", s.timer.text);
 		Assert.All(s.hearts, h => Assert.Equal(0.5f, h.color.a));
 		Assert.InRange(Obstacles().Length, 1, atDeath);
+		Assert.All(Obstacles(), o => Assert.True(o.collider.enabled));
 	}
 
 	[Fact]
