@@ -250,6 +250,7 @@ public class JobTests {
 
 	[Fact]
 	public void PlayerprefUtilsStoresBoolsAsOneAndZero() {
+		new Scene();
 		PlayerprefUtils.SetBool("on", true);
 		PlayerprefUtils.SetBool("off", false);
 		Assert.Equal(1, PlayerPrefs.GetInt("on"));
