@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening {
-	public enum Ease { Unset, Linear }
+	public enum Ease { Unset }
 
 	public delegate void TweenCallback();
 
