@@ -41,7 +41,7 @@ public class CatmullRomSpline
         int pre = Mathf.Min(Mathf.FloorToInt(t * num), num - 1);
         float u = t * num - pre;
 
-        successful = false;
+        successful = true;
 
         pts.Add(p);
 

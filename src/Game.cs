@@ -303,7 +303,7 @@ public class Game : MonoBehaviour {
 	public void SelectMenu() {
 		ObjectPool.RecycleAll();
 		// The mesh is rebuilt from scratch by the next StartGame because _TubeMesh is nulled here.
-		Destroy(_TubeMesh._MeshObject);
+		if(_TubeMesh != null) Destroy(_TubeMesh._MeshObject);
 		_TubeMesh = null;
 		_IsRunning = false;
 		StartCoroutine(FadeVignette(0, 0.35f));

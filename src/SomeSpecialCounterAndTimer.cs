@@ -88,7 +88,7 @@ public class SomeSpecialTimer
     // update it from gamemaster
     public void Update(float dt)
     {
-        _CurrentTime += Time.deltaTime;
+        _CurrentTime += dt;
 
         if (_CurrentTime >= _Target)
         {

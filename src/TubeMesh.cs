@@ -62,6 +62,8 @@ public class TubeMesh
         }
         else
         {
+            // The replaced mesh is destroyed, or one would pile up for every rebuild.
+            UnityEngine.Object.Destroy(_MeshObject.GetComponent<MeshFilter>().mesh);
             _MeshObject.GetComponent<MeshFilter>().mesh = CreateMesh(UVRect);
         }
     }
@@ -158,8 +160,9 @@ public class TubeMesh
 
     private void UpdateCircleLookup()
     {   
-        _PointLookup =
-            _NormalLookup = _TangentLookup = new Vector3[_EdgeCount]; //All of these are the same. Interesting!
+        _PointLookup = new Vector3[_EdgeCount];
+        _NormalLookup = new Vector3[_EdgeCount];
+        _TangentLookup = new Vector3[_EdgeCount];
         float invEdge = 1f/_EdgeCount;
         for (int i = 0; i < _EdgeCount; i++)
         {
@@ -235,11 +238,11 @@ public class TubeMesh
         {
             if (_Directions[i] == Vector3.zero)
             {
-                if (i + 1 < _Directions.Length - 2 && _Directions[i + 1] != Vector3.zero)
+                if (i + 1 < _Directions.Length - 1 && _Directions[i + 1] != Vector3.zero)
                 {
                     _Directions[i].Set(_Directions[i + 1].x, _Directions[i + 1].y, _Directions[i + 1].z);
                 }
-                else if (i - 1 > 0 && _Directions[i - 1] != Vector3.zero)
+                else if (i - 1 >= 0 && _Directions[i - 1] != Vector3.zero)
                 {
                     _Directions[i].Set(_Directions[i - 1].x, _Directions[i - 1].y, _Directions[i - 1].z);
                 }

@@ -142,10 +142,10 @@ public class TweenGroup {
 
 	public bool AnimationCompleted() {
 		// Reports the state of the tween with the largest speed value, which is its DOMove
-		// duration, so it is the longest-running one; the result is true while that tween is still
-		// running.
+		// duration, so it is the longest-running one; the result is true once that tween has
+		// finished.
 		var item = tweens.OrderByDescending(x => x.speed).First();
-		return item.isTweening;
+		return !item.isTweening;
 	}
 
 	public void SetStartingPosition(StartingPosition startingPosition) {

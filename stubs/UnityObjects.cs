@@ -19,9 +19,10 @@ namespace UnityEngine {
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => base.GetHashCode();
 
-		// Only GameObjects are destroyed here; the game destroys nothing else.
+		// A GameObject leaves the scene; anything else (a replaced mesh) is only marked destroyed.
 		public static void Destroy(Object o) {
 			if(o is GameObject g) Engine.Remove(g);
+			else o.destroyed = true;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object =>

@@ -143,7 +143,9 @@ public class JobTests {
 		var s = Play(0);
 		s.Do("pause");
 		Assert.Equal(ActiveScreen.Game, s.screens.GetCurrentScreen());
+		Assert.False(s.screens.GetGroup("Game").AnimationCompleted());
 		s.Run(1);
+		Assert.True(s.screens.GetGroup("Game").AnimationCompleted());
 		s.Do("pause");
 		s.Do("resume");
 		Assert.Equal(ActiveScreen.Pause, s.screens.GetCurrentScreen());
@@ -196,6 +198,13 @@ public class JobTests {
 		s.Run(1);
 		s.Do("escape");
 		Assert.True(quit);
+
+		// Escape on the Tutorial before any run: back to the Menu, with no tube to destroy.
+		s = new Scene();
+		s.screens.SwitchScreen(ActiveScreen.Tutorial);
+		s.Run(0.5f);
+		s.Do("escape");
+		Assert.Equal(ActiveScreen.Menu, s.screens.GetCurrentScreen());
 	}
 
 	[Fact]

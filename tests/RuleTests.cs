@@ -19,6 +19,8 @@ public class RuleTests {
 		Assert.True(Vector3.Distance(at, spline.Interp(t)) < 1e-3f);
 		Assert.Equal(Points.Skip(1).Take(6), spline.pts);
 		Assert.False(spline.CanRemove(0.1f));
+		spline.AddPoint(Points[7], t, out bool added);
+		Assert.True(added);
 	}
 
 	[Fact]
