@@ -192,8 +192,8 @@ public class Game : MonoBehaviour {
 		if(_Lives <= 0) {
 			Shaker.instance.Reset();
 			InterfaceManager.instance.SwitchScreen(ActiveScreen.Death);
-			var _tempHolder = GameObject.Find("_DeathBG").transform;
-			_tempHolder.FindChild("TimeText").GetComponent<Text>().text = "TIME: " + MyUtilities.StringUtils.FloatToTime(GameTimer);
+			var deathBG = GameObject.Find("_DeathBG").transform;
+			deathBG.FindChild("TimeText").GetComponent<Text>().text = "TIME: " + MyUtilities.StringUtils.FloatToTime(GameTimer);
 			leaderboad.instance.AddScore(GameTimer, GameMode);
 			leaderboad.instance.CheckTimeAchievements(GameTimer, GameMode);
 			leaderboad.instance.IncrementDeathCounter();
@@ -207,11 +207,11 @@ public class Game : MonoBehaviour {
 
 				leaderboad.instance.AddScore(best, GameMode);
 
-				_tempHolder.FindChild("BestText").GetComponent<Text>().text = "BEST: " + MyUtilities.StringUtils.FloatToTime(best);
+				deathBG.FindChild("BestText").GetComponent<Text>().text = "BEST: " + MyUtilities.StringUtils.FloatToTime(best);
 			}
 			else {
 				PlayerPrefs.SetFloat("_BestTime"+GameMode, GameTimer);
-				_tempHolder.FindChild("BestText").GetComponent<Text>().text = "BEST: " + MyUtilities.StringUtils.FloatToTime(GameTimer);
+				deathBG.FindChild("BestText").GetComponent<Text>().text = "BEST: " + MyUtilities.StringUtils.FloatToTime(GameTimer);
 			}
 		}
 	}
@@ -266,12 +266,12 @@ public class Game : MonoBehaviour {
 			// Keeps obstacles at least 15 units apart; the last position is updated even when no
 			// obstacle is placed.
 			if(Vector3.Distance(newPt, _LastObstaclePosition) > 15.0f) {
-				Dictionary<GameObject, float> _tempA = new Dictionary<GameObject, float>();
+				Dictionary<GameObject, float> weights = new Dictionary<GameObject, float>();
 				for(int j = 0; j < _Obstacles.Length; j++) {
-				    _tempA.Add(_Obstacles[j].prefab, _Obstacles[j].chance);
+				    weights.Add(_Obstacles[j].prefab, _Obstacles[j].chance);
 				}
 
-				GameObject g = RandomUtils.WeightedRandom(_tempA).Spawn();
+				GameObject g = RandomUtils.WeightedRandom(weights).Spawn();
 				Transform trans = g.transform;
 
 				trans.position = newPt;
