@@ -254,17 +254,17 @@ public class TubeMesh
 
         Vector3 d = Vector3.zero;
 
-        Vector3 temp;
+        Vector3 up;
 
         // _LastUp persists across calls, so rebuilding keeps the same starting roll.
         if (_LastUp == Vector3.zero)
         {
             // A vertical first direction would be parallel to world up, so right is used instead.
-            temp = _Directions[0].x == 0 && _Directions[0].z == 0 ? Vector3.right : Vector3.up;
+            up = _Directions[0].x == 0 && _Directions[0].z == 0 ? Vector3.right : Vector3.up;
         }
         else
         {
-            temp = _LastUp;
+            up = _LastUp;
         }
 
         //calculate rotations by using the Look Rotation
@@ -299,15 +299,15 @@ public class TubeMesh
                 d.Normalize();
                 // Carries the previous up forward and makes it perpendicular to d, so the roll
                 // doesn't jump between rings.
-                var r = Vector3.Cross(temp, d);
-                temp = Vector3.Cross(d, r);
+                var r = Vector3.Cross(up, d);
+                up = Vector3.Cross(d, r);
 
                 if (i == 0)
                 {
-                    _LastUp = temp;
+                    _LastUp = up;
                 }
 
-                _Rotations[i].SetLookRotation(d, temp);
+                _Rotations[i].SetLookRotation(d, up);
             }
         }
     }
