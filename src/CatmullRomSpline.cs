@@ -24,11 +24,11 @@ public class CatmullRomSpline
     /// </summary>
     public float AddPoint(Vector3 p, float t) //returns t to use!
     {
-        int num = pts.Count - 3;
-        // The clamp keeps t=1 in the last segment with u=1. With 6 points, num=3 and t=0.5 give
-        // pre=1, u=0.5.
-        int pre = Mathf.Min(Mathf.FloorToInt(t * num), num - 1);
-        float u = t * num - pre;
+        int segments = pts.Count - 3;
+        // The clamp keeps t=1 in the last segment with u=1. With 6 points, segments=3 and t=0.5
+        // give pre=1, u=0.5.
+        int pre = Mathf.Min(Mathf.FloorToInt(t * segments), segments - 1);
+        float u = t * segments - pre;
 
         pts.Add(p);
 
@@ -37,9 +37,9 @@ public class CatmullRomSpline
     }
     public float AddPoint(Vector3 p, float t, out bool successful) //returns t to use!
     {
-        int num = pts.Count - 3;
-        int pre = Mathf.Min(Mathf.FloorToInt(t * num), num - 1);
-        float u = t * num - pre;
+        int segments = pts.Count - 3;
+        int pre = Mathf.Min(Mathf.FloorToInt(t * segments), segments - 1);
+        float u = t * segments - pre;
 
         successful = true;
 
@@ -75,7 +75,7 @@ public class CatmullRomSpline
     public bool CanRemove(float t)
     {
         float prevT = t * (pts.Count - 3) - 1;
-        return prevT > 0 ? true : false; 
+        return prevT > 0;
     }
 
     public Vector3 Interp(float t)
@@ -85,9 +85,9 @@ public class CatmullRomSpline
             return Vector3.zero;
         }
 
-        int num = pts.Count - 3;
-        int pre = Mathf.Min(Mathf.FloorToInt(t * num), num - 1);
-        float u = t * num - pre;
+        int segments = pts.Count - 3;
+        int pre = Mathf.Min(Mathf.FloorToInt(t * segments), segments - 1);
+        float u = t * segments - pre;
 
         Vector3 a = pts[pre];
         Vector3 b = pts[pre + 1];
@@ -109,12 +109,12 @@ public class CatmullRomSpline
             return 0f;
         }
 
-        int num = quality * pts.Count;
+        int samples = quality * pts.Count;
         float len = 0;
         Vector3 p, d = Interp(0);
-        for (int i = 1; i <= num; i++)
+        for (int i = 1; i <= samples; i++)
         {
-            float t = i * 1f / num;
+            float t = i * 1f / samples;
             p = Interp(t);
             len += Vector3.Distance(p, d);
             d = p;
@@ -133,10 +133,10 @@ public class CatmullRomSpline
             return null;
         }
 
-        int num = quality * pts.Count;
-        for (int i = 1; i <= num; i++)
+        int samples = quality * pts.Count;
+        for (int i = 1; i <= samples; i++)
         {
-            float t = i * 1f / num;
+            float t = i * 1f / samples;
             Vector3 p = Interp(t);
             temp.Add(p);
         }
@@ -151,10 +151,10 @@ public class CatmullRomSpline
     {
         List<Vector3> temp = new List<Vector3>();
 
-        int num = quality * pts.Count;
-        for (int i = 1; i <= num; i++)
+        int samples = quality * pts.Count;
+        for (int i = 1; i <= samples; i++)
         {
-            float t = i * 1f / num;
+            float t = i * 1f / samples;
             if (t >= tStart && t <= tEnd)
                 temp.Add(Interp(t));
         }
@@ -171,11 +171,11 @@ public class CatmullRomSpline
             return;
         }
 
-        int num = quality * pts.Count;
+        int samples = quality * pts.Count;
         Vector3 p1, p0 = Interp(0);
-        for (int i = 1; i <= num; i++)
+        for (int i = 1; i <= samples; i++)
         {
-            float t = i * 1f / num;
+            float t = i * 1f / samples;
             p1 = Interp(t);
             Gizmos.DrawLine(p1, p0);
             p0 = p1;
