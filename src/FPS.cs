@@ -29,8 +29,7 @@ public class FPS : MonoBehaviour
         if (timeleft <= 0)
         {
             float fps = accum / frames;
-            string format = System.String.Format("{0:F2} FPS", fps);
-            fpstext.text = format;
+            fpstext.text = System.String.Format("{0:F2} FPS", fps);
 
             // Under 10 shows red, under 28 yellow, otherwise green.
             if (fps < 10)

@@ -40,7 +40,7 @@ public class TweenItem {
 
 			switch(direction) {
 				case TweenDirection.Left:
-					to = new Vector2(0-transform.rect.width/2 - padding, transform.position.y);
+					to = new Vector2(-transform.rect.width/2 - padding, transform.position.y);
 					break;
 				case TweenDirection.Right:
 					to = new Vector2(Screen.width+transform.rect.width/2 + padding, transform.position.y);
@@ -49,7 +49,7 @@ public class TweenItem {
 					to = new Vector2(transform.position.x, Screen.height+transform.rect.height/2 + padding);
 					break;	
 				case TweenDirection.Down:
-					to = new Vector2(transform.position.x, 0-transform.rect.height/2 - padding);
+					to = new Vector2(transform.position.x, -transform.rect.height/2 - padding);
 					break;		
 			}
 
