@@ -7,7 +7,7 @@ using Xunit;
 // The engine stand-in is one static world, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/PLAN.md, each through the example's Scene and its commands.
+// One test for each job the game does, each through the example's Scene and its commands.
 public class JobTests {
 	static StringWriter Capture() {
 		var log = new StringWriter();
